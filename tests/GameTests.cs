@@ -40,6 +40,17 @@ public class GameTests
 		return UnityEngine.Object.FindObjectsOfType<Projectile> ().ToList ();
 	}
 
+	/// <summary>
+	/// One enemy of each brain on its ShootPoint, each having fired once.
+	/// </summary>
+	static MonoBehaviour[] FiringEnemies ()
+	{
+		GameObject player = Scene (1);
+		MonoBehaviour[] enemies = { Program.Enemy<EnemyBrain> (player, 1, 0, start, stop), Program.Enemy<EnemyBrain_new> (player, 1, 0, start, stop) };
+		RunUntil (() => Bullets ().Count == 2);
+		return enemies;
+	}
+
 	static void AssertAlong (Vector3 actual, Vector3 direction, float speed)
 	{
 		System.Numerics.Vector3 expected = System.Numerics.Vector3.Normalize (new System.Numerics.Vector3 (direction.x, direction.y, direction.z)) * speed;
@@ -163,9 +174,7 @@ public class GameTests
 	[Fact]
 	public void Enemies_die_when_Isdead_is_set_and_fire_no_more ()
 	{
-		GameObject player = Scene (1);
-		MonoBehaviour[] enemies = { Program.Enemy<EnemyBrain> (player, 1, 0, start, stop), Program.Enemy<EnemyBrain_new> (player, 1, 0, start, stop) };
-		RunUntil (() => Bullets ().Count == 2);
+		MonoBehaviour[] enemies = FiringEnemies ();
 		foreach (MonoBehaviour enemy in enemies)
 			enemy.GetComponent<EnemyHealth> ().Isdead = true;
 		Run (3);
@@ -199,9 +208,7 @@ public class GameTests
 	[Fact]
 	public void A_paused_game_changes_no_enemy_and_fires_nothing ()
 	{
-		GameObject player = Scene (1);
-		MonoBehaviour[] enemies = { Program.Enemy<EnemyBrain> (player, 1, 0, start, stop), Program.Enemy<EnemyBrain_new> (player, 1, 0, start, stop) };
-		RunUntil (() => Bullets ().Count == 2);
+		MonoBehaviour[] enemies = FiringEnemies ();
 		Func<string> states = () => string.Join (";", enemies.Select (e => { dynamic b = e; return "" + b.Fire + b.Idle + b.run + b.Shoot + b._Animator.GetCurrentAnimatorStateInfo (0).IsName ("Shoot"); }));
 		string before = states ();
 		Time.timeScale = 0;
