@@ -57,7 +57,6 @@ public static class Program
 
 	static void Main ()
 	{
-		Engine.NewScene ();
 		GameObject player = Player (1, new Vector3 (0, 0, 30));
 		enemies = new MonoBehaviour[]
 		{
