@@ -3,14 +3,12 @@ using UnityEngine;
 namespace SWS
 {
 		/// <summary>
-		/// This script controls the Enemy
-		/// </summary>
-	public class EnemyBrain : MonoBehaviour {
-
-		/// <summary>
+		/// This script controls the Enemy.
 		/// Drives one enemy from its spline position, health and the player's state, choosing
 		/// between firing, crouching in cover, running and dying.
 		/// </summary>
+	public class EnemyBrain : MonoBehaviour {
+
 		public splineMove _SplineMove;
 		/// <summary>
 		/// Waypoint indices on the spline; stopping on ShootPoint makes the enemy fire, stopping on

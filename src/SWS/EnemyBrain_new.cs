@@ -4,13 +4,11 @@ namespace SWS
 {
 /// <summary>
 /// This script controls the Enemy Movement.
+/// Simpler version of EnemyBrain: fixed 1.5 s fire cooldown, no player-death handling and no
+/// position-based aim spread.
 /// </summary>
 public class EnemyBrain_new : MonoBehaviour {
 
-		/// <summary>
-		/// Simpler version: fixed 1.5 s fire cooldown, no player-death handling and no
-		/// position-based aim spread.
-		/// </summary>
 		public splineMove _SplineMove;
 		public int HidePoint=0;
 		public int ShootPoint=0;
