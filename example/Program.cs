@@ -1,4 +1,4 @@
-// The start: does the host's part. It builds in code the scene that Unity would load, runs it
+// Does the host's part: builds in code the scene that Unity would load, runs it
 // frame by frame and prints what the scripts did.
 using System;
 using System.Collections.Generic;
